@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class IronBallBonus : Bonus
+{
+		public Texture DiffuseTexture;
+		public Texture BumpTexture;
+
+		// What the bonus will do when the player picks it up  
+		public override void OnActivateActions()
+		{
+				foreach (BallController ball in gameLevel.ballsList)
+				{
+						ball.StartCoroutine("ChangeBall", BallType.Iron);
+				}
+		}
+	
+		// What the bonus will do when it runs out  
+		public override void OnDeactivateActions()
+		{
+				foreach (BallController ball in gameLevel.ballsList)
+				{
+						if (ball.Type == BallType.Iron)
+						{
+								ball.StartCoroutine("ChangeBall", BallType.Normal);
+						}
+				}
+		}
+}
