@@ -58,25 +58,25 @@ public class BallController : MonoBehaviour
         // affectedByWindRate.
         rigidbody.AddForce(Vector3.down * 50);
         
+        float windForce = GameLevel.windForce;
         if(Type == BallType.Ice) 
         {
-            // Negates the static force shared by all balls, once per unpaused frame for each ice
-            // ball, so every ball reading it sees the sign change.
-            GameLevel.windForce = -GameLevel.windForce;
+            // An ice ball is pushed by the reversed wind.
+            windForce = -windForce;
         }
         
         switch(GameLevel.wind)
         {
             case "left":
                 // "left" pushes toward +x and "right" toward -x.
-                rigidbody.AddForce(Vector3.right * GameLevel.windForce * affectedByWindRate);    
+                rigidbody.AddForce(Vector3.right * windForce * affectedByWindRate);    
                 // Wind also adds a small lift of 3. With affectedByWindRate at 0, the ball ignores
                 // both the wind and this lift.
                 rigidbody.AddForce(Vector3.up * 3 * affectedByWindRate);
                 break;
                    
             case "right":
-                rigidbody.AddForce(Vector3.left * GameLevel.windForce * affectedByWindRate);    
+                rigidbody.AddForce(Vector3.left * windForce * affectedByWindRate);    
                 rigidbody.AddForce(Vector3.up * 3 * affectedByWindRate);
                 break;
         }            
@@ -128,8 +128,8 @@ public class BallController : MonoBehaviour
                 {                    
                     gameLevel.ballsList.Remove(this);
                     
-                    // Promotes the first remaining ball only when the level has no current ball.
-                    if((gameLevel.ballsList.Count > 0) && gameLevel.ball == null) 
+                    // Promotes the first remaining ball when this ball was the level's current one.
+                    if((gameLevel.ballsList.Count > 0) && gameLevel.ball == gameObject) 
 					{
 						gameLevel.ball = gameLevel.ballsList[0].gameObject;
 					}
