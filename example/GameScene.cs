@@ -24,7 +24,8 @@ public static class GameScene
 			typeof(BonusTime), typeof(StarTsk) })
 		{
 			GameObject bonus = Make(type.Name, null, 0, 0, "Bonus");
-			typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(type).Invoke(bonus, null);
+			if (typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(type).Invoke(bonus, null) is Bonus b)
+				b.TextOnActivate = type.Name;
 			Add<BoxCollider>(bonus, "isTrigger", true, "size", new Vector3(60, 60, 60));
 			Add<Renderer>(bonus);
 			Make("Icon", bonus.transform);

@@ -15,7 +15,7 @@ namespace UnityEngine
 			public MonoBehaviour owner;
 			public string name;
 			public IEnumerator body;
-			public float until;
+			public double until;
 			public int frame;
 			public bool stopped;
 		}
@@ -25,10 +25,10 @@ namespace UnityEngine
 		public static string level;
 		public static int frameCount;
 		internal static string pendingLevel;
-		private static float time;
+		private static double time;
 		private static bool loading;
 		private static readonly List<Routine> routines = new List<Routine>();
-		private static readonly List<(Object obj, float at)> doomed = new List<(Object, float)>();
+		private static readonly List<(Object obj, double at)> doomed = new List<(Object, double)>();
 		private static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 		private static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		private const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
