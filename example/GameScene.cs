@@ -71,13 +71,13 @@ public static class GameScene
 		GameObject task = Make("Task", tasker.transform);
 		TaskManager taskManager = Add<TaskManager>(task, "taskText", Add<tk2dTextMesh>(task));
 		GameObject taskStar = Make("TaskStar", tasker.transform);
-		TaskManagerStar taskStarManager = Add<TaskManagerStar>(taskStar, "taskText", Add<tk2dTextMesh>(taskStar), "reward", 50);
+		TaskManagerStar taskStarManager = Add<TaskManagerStar>(taskStar, "taskText", Add<tk2dTextMesh>(taskStar));
 
 		GameObject ball = Ball("Ball", BallType.Normal, 1f);
 		GameObject player = Make("Player", null, 0, -200, "Player");
 		Add<BoxCollider>(player, "isTrigger", true, "size", new Vector3(80, 200, 10));
 		Add<tk2dSpriteAnimator>(player, "clips", new[] { "Head", "Left", "Right", "RightGo", "LeftGo", "Stay" });
-		Player p = Add<Player>(player, "pointText", Add<tk2dTextMesh>(point), "ball", ball,
+		Player p = Add<Player>(player, "pointText", Add<tk2dTextMesh>(point),
 			"taskManager", taskManager, "taskStarManager", taskStarManager);
 		Part<HeadTampig>("Head", player, 0, 90, 60, ball, p);
 		Part<LeftLegTamping>("LeftLeg", player, -40, -60, 50, ball, p);
@@ -87,7 +87,7 @@ public static class GameScene
 		ParticleSystem listLeft = Particles("listLeft", null), listRight = Particles("listRight", null);
 		Add<GameLevel>(level, "backgrounds", new List<Texture> { new Texture { name = "Lower park" },
 			new Texture { name = "Town" }, new Texture { name = "Stadion" } },
-			"background", Add<tk2dSpriteFromTexture>(Make("Background")), "ball", ball, "player", player,
+			"background", Add<tk2dSpriteFromTexture>(Make("Background")), "ball", ball,
 			"task", task, "taksS", taskStar, "point", point, "time", time,
 			"timeTC", Add<tk2dSprite>(Make("Countdown", null, 0, 0), "spriteName", "start_3"),
 			"listLeft", listLeft, "listRight", listRight, "listLeftChild", Particles("listLeftChild", listLeft),

@@ -44,7 +44,7 @@ public static class Program
 					case "key" when arg == "escape":
 						Input.keyDown = KeyCode.Escape;
 						break;
-					case "press":
+					case "press" when Find<tk2dButton>(arg):
 						Find<tk2dButton>(arg).Press();
 						break;
 					case "show":
@@ -57,7 +57,7 @@ public static class Program
 						break;
 				}
 			}
-			catch (Exception e) when (e is FormatException || e is ArgumentException || e is OverflowException || e is NullReferenceException)
+			catch (Exception e) when (e is FormatException || e is ArgumentException || e is OverflowException)
 			{
 				Console.WriteLine(Usage);
 			}

@@ -4,7 +4,6 @@ public class TaskManager : MonoBehaviour
 {
 	[SerializeField]
 	private tk2dTextMesh	taskText;
-	public int				reward		= 10;
 	private string			part;
 	private int				needed;
 	private int				done;
@@ -29,13 +28,13 @@ public class TaskManager : MonoBehaviour
 			showTask();
 			return;
 		}
-		Utils.newAddPlayerPoints += reward;
 		finishTask();
 		Awake();
 	}
 
 	protected virtual void finishTask()
 	{
+		Utils.newAddPlayerPoints += 10;
 	}
 
 	private void showTask()

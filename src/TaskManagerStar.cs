@@ -2,9 +2,10 @@ using UnityEngine;
 
 public class TaskManagerStar : TaskManager
 {
-	// The end of the star task ends star mode, and Player brings the normal tasks back
+	// The star task rewards more, and its end ends star mode, so that Player brings the normal tasks back
 	protected override void finishTask()
 	{
+		Utils.newAddPlayerPoints += 50;
 		Player.starTasks = false;
 	}
 }
