@@ -10,8 +10,8 @@ public class JobTests
 	public void LevelStartCountsDownThenShowsTheHud()
 	{
 		string output = Play.Output(() => Play.Load("Town", false));
-		GameObject ball = GameObject.FindGameObjectWithTag("Ball");
-		Assert.Null(ball);
+		Assert.Null(GameObject.FindGameObjectWithTag("Ball"));
+		Assert.False(Play.Get<Timer>("Time").gameObject.activeSelf);
 		Play.Run(1);
 		Assert.Contains("audio: plays music", output);
 		Assert.Equal("Town", Play.Get<tk2dSpriteFromTexture>("Background").built.name);
