@@ -116,7 +116,8 @@ namespace UnityEngine
 
 		private static void Physics(float dt)
 		{
-			foreach (GameObject g in objects.Where(g => g.activeInHierarchy).ToList())
+			List<GameObject> active = objects.Where(g => g.activeInHierarchy).ToList();
+			foreach (GameObject g in active)
 			{
 				Rigidbody body = g.rigidbody;
 				if (body == null)
@@ -125,8 +126,7 @@ namespace UnityEngine
 				body.force = Vector3.zero;
 				g.transform.position += body.velocity * dt;
 			}
-			List<Collider> colliders = objects.Where(g => g.activeInHierarchy)
-				.SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled).ToList();
+			List<Collider> colliders = active.SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled).ToList();
 			var now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)
