@@ -127,7 +127,7 @@ namespace UnityEngine
 				g.transform.position += body.velocity * dt;
 			}
 			List<Collider> colliders = active.SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled).ToList();
-			var now = new HashSet<(Collider, Collider)>();
+			var now = new List<(Collider, Collider)>();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)
 				{
@@ -146,7 +146,7 @@ namespace UnityEngine
 						Send(b.gameObject, message, a);
 					}
 			}
-			touching = now;
+			touching = new HashSet<(Collider, Collider)>(now);
 		}
 
 		internal static void Send(GameObject g, string methodName, object value)
