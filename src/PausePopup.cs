@@ -42,6 +42,8 @@ public class PausePopup : MonoBehaviour
 	private void HandleMainButtonButtonPressedEvent(tk2dButton source)
 	{
 		Utils.reclameNow = false;
+		Player.gameInPause = false;
+		Time.timeScale = 1;
 		Application.LoadLevel("Main Menu");
 		PluginManager.bannerViewSmart.Hide();
 	}
@@ -50,6 +52,8 @@ public class PausePopup : MonoBehaviour
 	{
 		if(Input.GetKeyDown(KeyCode.Escape) && !Utils.reclameNow)
 		{
+			Player.gameInPause = false;
+			Time.timeScale = 1;
 			Application.LoadLevel("Main Menu");
 			if(PluginManager.Instance.isADS)
 			{

@@ -139,14 +139,18 @@ public class Player : MonoBehaviour
 				float accel = Acceleration;
 				targetSpeed = direction * (speed  / Time.timeScale);
 				
-				currentSpeed = targetSpeed;
 				if (GameLevel.wind == "rain")
 				{
+					currentSpeed = targetSpeed;
 				}
 				else if(GameLevel.wind == "snow" && !Sliding)
 				{
 					accel = Acceleration/2;
 					currentSpeed = IncrementTowards(currentSpeed, targetSpeed, accel);
+				}
+				else
+				{
+					currentSpeed = targetSpeed;
 				}
 				
 				transform.Translate( new Vector3(currentSpeed, 0, 0), Space.World);
@@ -160,14 +164,18 @@ public class Player : MonoBehaviour
 				float accel = Acceleration;
 				targetSpeed = dir * (speed / Time.timeScale);
 				
-				currentSpeed = targetSpeed;
 				if (GameLevel.wind == "rain")
 				{
+					currentSpeed = targetSpeed;
 				}
 				else if(GameLevel.wind == "snow" && !Sliding)
 				{
 					accel = Acceleration/2;
 					currentSpeed = IncrementTowards(currentSpeed, targetSpeed, accel);
+				}
+				else
+				{
+					currentSpeed = targetSpeed;
 				}
 				
 				transform.Translate( new Vector3(currentSpeed, 0, 0), Space.World);

@@ -30,7 +30,7 @@ public class StarTsk : MonoBehaviour
 			Utils.MusicManaged.showPopup();
 			Player.starTasks = true;
 			GameLevel.starInScene = false;
-			Utils.TextModel.showText(bonusText, new Color(255,256, 0), "Super Game!");
+			Utils.TextModel.showText(bonusText, new Color(1, 1, 0), "Super Game!");
 			effect = Instantiate(Resources.Load("Prefabs/" + "flare 32")) as GameObject;
 			effect.transform.localPosition = this.gameObject.transform.transform.localPosition;			
 			Destroy(this.gameObject);

@@ -85,6 +85,10 @@ public class JobTests
 		Input.horizontal = 0;
 		Play.Run(0.6f);
 		Assert.Equal("Stay", animator.current);
+		GameLevel.wind = "snow";
+		Input.horizontal = -1;
+		Play.Run(0.04f);
+		Assert.Equal(475 - 0.36f, player.position.x, 3);
 	}
 
 	[Fact]
@@ -100,6 +104,10 @@ public class JobTests
 		Input.acceleration = new Vector3(-0.5f, 0);
 		Play.Run(0.02f);
 		Assert.Equal(-25, player.position.x);
+		GameLevel.wind = "snow";
+		Input.acceleration = Vector3.zero;
+		Play.Run(0.02f);
+		Assert.Equal(-25 - 24.88f, player.position.x, 3);
 	}
 
 	[Fact]
@@ -310,12 +318,16 @@ public class JobTests
 		Input.keyDown = KeyCode.Escape;
 		Play.Run(0.02f);
 		Assert.Equal("Main Menu", Host.level);
+		Assert.Equal(1, Time.timeScale);
+		Assert.False(Player.gameInPause);
 		Play.Load();
 		Play.Get<tk2dButton>("PauseButton").Press();
 		Play.Run(0.04f);
 		Play.Get<tk2dButton>("main").Press();
 		Play.Run(0.02f);
 		Assert.Equal("Main Menu", Host.level);
+		Assert.Equal(1, Time.timeScale);
+		Assert.False(Player.gameInPause);
 	}
 
 	[Fact]
