@@ -27,7 +27,7 @@ public abstract class Bonus : MonoBehaviour
 	{
 		Destroy(gameObject, 20);
 
-		player = (Player)GameObject.FindGameObjectWithTag ("Player").GetComponent<Player>();
+		player = GameObject.FindGameObjectWithTag ("Player").GetComponent<Player>();
 
 		bonusText = GameObject.FindGameObjectWithTag ("BonusText").GetComponent <tk2dTextMesh>();
 

@@ -31,8 +31,8 @@ public class StarTsk : MonoBehaviour
 			Player.starTasks = true;
 			GameLevel.starInScene = false;
 			Utils.TextModel.showText(bonusText, new Color(1, 1, 0), "Super Game!");
-			effect = Instantiate(Resources.Load("Prefabs/" + "flare 32")) as GameObject;
-			effect.transform.localPosition = this.gameObject.transform.transform.localPosition;			
+			effect = Instantiate(Resources.Load("Prefabs/flare 32")) as GameObject;
+			effect.transform.localPosition = this.gameObject.transform.localPosition;			
 			Destroy(this.gameObject);
 		}
 	}
